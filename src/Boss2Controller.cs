@@ -187,7 +187,7 @@ public class Boss2Controller : MonoBehaviour
         animBoss.state.SetAnimation(1, "die", true);
         // Collider off, so the dying boss takes no further hits.
         boxBoss.enabled = false;
-        isStatusBoss = true;
+        BossController.isStatusBoss = true;
         yield return new WaitForSeconds(0.07f);
         SoundManager.GetInstance().StartMusic(SoundS.DieBoss);
         Time.timeScale = 1f;

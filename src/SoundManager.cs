@@ -123,7 +123,16 @@ public enum SoundS
     ButtonClick,
     QuanTrapBoss,
     QuanTrapBossHit,
-    QuanTrapBossDie
+    QuanTrapBossDie,
+
+    // Used by the bosses, barriers and enemies of the level
+    bosssml1,
+    bosssml3,
+    MonsterKill,
+    DieBoss,
+    explosion,
+    Hitted,
+    Throw
 }
 public class SoundManager : MonoBehaviour
 {
