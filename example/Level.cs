@@ -201,7 +201,7 @@ public class Level
             "bloodEffect", Make("Blood", boss, active: false), "effDie", Make("EffDie", boss), "bulletBoss", bulletBoss,
             "boxBoss", Trigger<BoxCollider2D>(boss));
         if (type == typeof(BossController))
-            Wire(script, "signStart", Make("SignStart", boss), "sigEnd", Make("SigEnd", boss, -0.3f, -0.6f),
+            Wire(script, "signStart", Make("SignStart", boss), "sigEnd", Make("SigEnd", boss, -0.7f, -0.7f),
                 "rayStart", Make("RayStart", boss), "rayEnd", Make("RayEnd", boss, 0f, -0.6f),
                 "lyMask", (LayerMask)(1 << LayerMask.NameToLayer("Player")));
         else
