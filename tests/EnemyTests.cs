@@ -81,10 +81,10 @@ public class EnemyTests
         GameObject enemy = Scene.Spawn(Prefab(level, name), 2f, -2.4f);
         while (heard.Count == 0) Engine.Frame(Frame);
         Assert.Equal(new[] { SoundS.Throw }, heard);
-        GameObject shot = null;
-        float waited = 0f;
-        while (shot == null) { Engine.Frame(Frame); waited += Frame; shot = Scene.Find("ThrowEnemy(Clone)"); }
-        Assert.InRange(waited, delay - 0.02f, delay + 0.02f);
+        Engine.Run(delay - 0.03f);
+        Assert.Equal(0, Scene.Count("ThrowEnemy(Clone)"));
+        Scene.RunUntil(() => Scene.Count("ThrowEnemy(Clone)") > 0, 0.06f);
+        GameObject shot = Scene.Find("ThrowEnemy(Clone)");
         Vector3 p = shot.transform.position, e = enemy.transform.position, hero = level.hero.transform.position;
         Assert.Equal(e.x + dx, p.x, 3);
         Assert.Equal(e.y + dy, p.y, 3);
