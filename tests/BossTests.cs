@@ -80,6 +80,23 @@ public class BossTests
         Assert.Equal(1, Scene.NextStart("Data", "allKillBoss1"));
     }
 
+    [Theory]
+    [InlineData("Boss1", "BossController")]
+    [InlineData("Boss2", "Boss2Controller")]
+    public void EverySlashAtTheBossCosts1Health(string boss, string script)
+    {
+        Level level = Scene.Quiet();
+        GameObject target = Scene.Spawn(boss == "Boss1" ? level.boss1 : level.boss2, -4.5f, -1.5f);
+        for (int slash = 0; slash < 2; slash++)
+        {
+            level.slashBox.SetActive(true);
+            Engine.Run(0.1f);
+            level.slashBox.SetActive(false);
+            Engine.Run(0.1f);
+        }
+        Assert.Equal(8f, Scene.Field<Slider>(target, script, "heathBar").value);
+    }
+
     [Fact]
     public void Boss1DivesAtTheHeroStrikesAndShoots()
     {
