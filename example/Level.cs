@@ -98,9 +98,10 @@ public class Level
         Trigger<BoxCollider2D>(throwPrefab);
         Wire(throwPrefab.AddComponent<ThrowController>(), "trailThrow", throwPrefab.AddComponent<TrailRenderer>());
 
+        // Each road's top stands at the hero's feet (-3): ScollingBgr makes Road 2 high, Road2 and Road3 3.5.
         backgrounds = Array.ConvertAll(layers[map], tag =>
         {
-            GameObject layer = Make(tag, tag: tag, y: tag.StartsWith("Road") ? -4f : 0f);
+            GameObject layer = Make(tag, tag: tag, y: tag == "Road" ? -4f : tag.StartsWith("Road") ? -4.75f : 0f);
             Wire(layer.AddComponent<ScollingBgr>(), "me", layer.AddComponent<MeshRenderer>());
             return layer;
         });

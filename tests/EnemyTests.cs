@@ -32,16 +32,16 @@ public class EnemyTests
     }
 
     [Theory]
-    [InlineData("EnemySP1", 100, 1f)]
-    [InlineData("EnemySP2", 100, 1f)]
-    [InlineData("EnemySP4", 200, 1.5f)]
-    public void MeleeEnemyStrikesTheHeroOnceAndDiesToAThrow(string name, int score, float removal)
+    [InlineData("EnemySP1", 100, 1f, 0)]
+    [InlineData("EnemySP2", 100, 1f, 0)]
+    [InlineData("EnemySP4", 200, 1.5f, 0)]
+    [InlineData("EnemySP1", 100, 1f, 2)]
+    public void MeleeEnemyStrikesTheHeroOnceAndDiesToAThrow(string name, int score, float removal, int map)
     {
-        Level level = Scene.Quiet();
+        Level level = Scene.Quiet(map);
         List<SoundS> heard = Scene.Sounds(level);
-        GameObject striker = Scene.Spawn(Prefab(level, name), 0f, -2.4f);
-        Engine.Run(0.2f);
-        Assert.True(striker.GetComponent<Rigidbody2D>().isKinematic);
+        GameObject striker = Scene.Spawn(Prefab(level, name), 2f, -1.5f);
+        Scene.RunUntil(() => striker.GetComponent<Rigidbody2D>().isKinematic, 1f);
         Scene.RunUntil(() => Data.vitality < 0, 1f);
         Assert.Equal(0.9, HearBar.heartBar.vitalityBar.fillAmount, 4);
         Assert.True(Data.gameControl.panelHit.activeSelf);
