@@ -25,9 +25,6 @@ public static class Data
     public static bool isGameOver;
     public static bool isKillBoss;
     public static bool isCheckMultiKill;
-    public static bool isDie1;
-    public static bool isDie2;
-    public static bool isDie4;
 
     public static int vitality;
     public static int score;

@@ -13,14 +13,14 @@ public class EnemySP1 : MonoBehaviour {
 	public bool isCheckcollision;
 	public bool isCheckcollision2;
 	public bool isEnAt;
+	public bool isDie1;
 	public Rigidbody2D rigEn1;
 	public BoxCollider2D boxEn1;
 	public SkeletonAnimation en1Anim;
 	// Use this for initialization
 	void Start () {
-		// Data.isDie1 is static, so every EnemySP1 instance shares it; any one of them dying or
-		// landing a hit changes the state for all of them.
-		Data.isDie1 = false;
+		// isDie1 belongs to this instance: its death or hit leaves the other EnemySP1 as they are.
+		isDie1 = false;
 		Data.speedEnemy1 = 7.5f;
 		en1Anim.state.SetAnimation(0, "idle", true);
 	}
@@ -28,20 +28,20 @@ public class EnemySP1 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.Translate(Vector3.left * Data.speedEnemy1 * Time.deltaTime); 
-		// Despawns at x <= -15 or when the game ends or a boss phase begins; the resets before
-		// Destroy clear shared static state for the next instance.
+		// Despawns at x <= -15 or when the game ends or a boss phase begins; the state is reset
+		// before Destroy.
 		if (transform.position.x <= -15 || Data.isGameOver || Data.isKillBoss || BossController.isStatusBoss) {
 			boxEn1.enabled = true;
 			en1Anim.skeleton.SetToSetupPose();
 			en1Anim.state.SetAnimation(1, "idle", true);
 			isEnAt = false;
-			Data.isDie1 = false;
+			isDie1 = false;
 			rigEn1.isKinematic = false;
 			Destroy(gameObject);
 		}
 
 		// Once isDie1 is set, the sight check stops, so isCheckcollision keeps its last value.
-		if (!Data.isDie1) {
+		if (!isDie1) {
 			RayCasting();
 		}
 		
@@ -58,7 +58,7 @@ public class EnemySP1 : MonoBehaviour {
     /// </summary>
     void Hit() {
 		SoundManager.GetInstance().StartMusic(SoundS.Hitted);
-		Data.isDie1 = true;
+		isDie1 = true;
 		en1Anim.skeleton.SetToSetupPose();
 		en1Anim.state.SetAnimation(2, "die", false);
 		KillNumber();
@@ -91,11 +91,11 @@ public class EnemySP1 : MonoBehaviour {
 		yield return new WaitForSeconds(0.27f);
 		Debug.DrawLine(slashStart.transform.position, slashEnd.transform.position, Color.red);
 		isCheckcollision2 = Physics2D.Linecast(slashStart.transform.position, slashEnd.transform.position, 1 << LayerMask.NameToLayer("Player"));
-		if (isCheckcollision2 && !Data.isDie1) {
+		if (isCheckcollision2 && !isDie1) {
 			EnemyAttack();
-			// Setting the shared isDie1 after a hit also stops sight checks for every EnemySP1, so
-			// a single hit can only land once.
-			Data.isDie1 = true;
+			// Setting isDie1 after a hit also stops this enemy's sight checks, so its hit lands only
+			// once.
+			isDie1 = true;
 		}
 		
 

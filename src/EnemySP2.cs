@@ -4,7 +4,7 @@ using Spine.Unity;
 
 /// <summary>
 /// Melee enemy with a single attack animation; it follows the same flow as EnemySP1 but uses the
-/// shared Data.isDie2.
+/// its own isDie2.
 /// </summary>
 public class EnemySP2 : MonoBehaviour {
 	public GameObject sighStart, sighEnd;
@@ -13,14 +13,14 @@ public class EnemySP2 : MonoBehaviour {
 	public bool isCheckcollision;
 	public bool isCheckcollision2;
 	public bool isEnAt;
+	public bool isDie2;
 	public Rigidbody2D rigEn2;
 	public BoxCollider2D boxEn2;
 	public SkeletonAnimation en2Anim;
 	// Use this for initialization
 	void Start () {
-		// Data.isDie2 is static and shared by every EnemySP2, so one instance dying or hitting the
-		// player changes it for the rest.
-		Data.isDie2 = false;
+		// isDie2 belongs to this instance, so its dying or hitting the player leaves the rest alone.
+		isDie2 = false;
 		Data.speedEnemy2 = 7.5f;
 		en2Anim.state.SetAnimation(0, "idle", true);
 	}
@@ -29,18 +29,18 @@ public class EnemySP2 : MonoBehaviour {
 	void Update () {
 		transform.Translate(Vector3.left * Data.speedEnemy2 * Time.deltaTime); 
 		// Despawns off screen at x <= -15 or when the game ends or a boss phase begins, and resets
-		// the shared flag first.
+		// the flag first.
 		if (transform.position.x <= -15 || Data.isGameOver || Data.isKillBoss || BossController.isStatusBoss) {
 			boxEn2.enabled = true;
 			en2Anim.state.SetAnimation(1, "idle", true);
 			isEnAt = false;
-			Data.isDie2 = false;
+			isDie2 = false;
 			rigEn2.isKinematic = false;
 			Destroy(gameObject);
 		}
 
 		// After isDie2 is set, isCheckcollision stops updating and keeps its last value.
-		if (!Data.isDie2) {
+		if (!isDie2) {
 			RayCasting();
 		}
 		
@@ -55,7 +55,7 @@ public class EnemySP2 : MonoBehaviour {
 		SoundManager.GetInstance().StartMusic(SoundS.Hitted);
 		// Set before the delayed slash check, so an attack already under way deals no damage after
 		// death.
-		Data.isDie2 = true;
+		isDie2 = true;
 		en2Anim.state.SetAnimation(2, "die", false);
 		KillNumber();
 		bloodEffect.SetActive(true);
@@ -77,11 +77,10 @@ public class EnemySP2 : MonoBehaviour {
 		yield return new WaitForSeconds(0.27f);
 		Debug.DrawLine(slashStart.transform.position, slashEnd.transform.position, Color.red);
 		isCheckcollision2 = Physics2D.Linecast(slashStart.transform.position, slashEnd.transform.position, 1 << LayerMask.NameToLayer("Player"));
-		if (isCheckcollision2 && !Data.isDie2) {
+		if (isCheckcollision2 && !isDie2) {
 			EnemyAttack();
-			// Marks the shared isDie2 after a hit, which prevents repeat damage from this and
-			// other EnemySP2 instances.
-			Data.isDie2 = true;
+			// Marks isDie2 after a hit, which prevents repeat damage from this instance.
+			isDie2 = true;
 		}
 		
 

@@ -13,14 +13,15 @@ public class EnemySP4 : MonoBehaviour {
 	public bool isCheckcollision;
 	public bool isCheckcollision2;
 	public bool isEnAt;
+	public bool isDie4;
 	public Rigidbody2D rigEn4;
 	public BoxCollider2D boxEn4;
 	public SkeletonAnimation en4Anim;
 
 	// Use this for initialization
 	void Start () {
-		// Data.isDie4 is static and shared by all EnemySP4 instances.
-		Data.isDie4 = false;
+		// isDie4 belongs to this instance alone.
+		isDie4 = false;
 		Data.speedEnemy4 = 7.5f;
 		en4Anim.state.SetAnimation(0, "idle", true);
 	}
@@ -28,19 +29,19 @@ public class EnemySP4 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.Translate(Vector3.left * Data.speedEnemy4 * Time.deltaTime); 
-		// Despawns at x <= -15 or when the game ends or a boss phase begins, and resets the shared
-		// state before Destroy.
+		// Despawns at x <= -15 or when the game ends or a boss phase begins, and resets the state
+		// before Destroy.
 		if (transform.position.x <= -15 || Data.isGameOver || Data.isKillBoss || BossController.isStatusBoss) {
 			boxEn4.enabled = true;
 			en4Anim.state.SetAnimation(1, "idle", true);
 			isEnAt = false;
-			Data.isDie4 = false;
+			isDie4 = false;
 			rigEn4.isKinematic = false;
 			Destroy(gameObject);
 		}
 
 		// Once isDie4 is set, the sight check stops and isCheckcollision keeps its last value.
-		if (!Data.isDie4) {
+		if (!isDie4) {
 			RayCasting();
 		}
 		
@@ -53,7 +54,7 @@ public class EnemySP4 : MonoBehaviour {
 	  
     void Hit() {
 		SoundManager.GetInstance().StartMusic(SoundS.Hitted);
-		Data.isDie4 = true;
+		isDie4 = true;
 		// The die animation plays on track 1, the same track as attack, so it replaces any attack
 		// animation in progress.
 		en4Anim.state.SetAnimation(1, "die", false);
@@ -77,10 +78,10 @@ public class EnemySP4 : MonoBehaviour {
 		yield return new WaitForSeconds(0.22f);
 		Debug.DrawLine(slashStart.transform.position, slashEnd.transform.position, Color.red);
 		isCheckcollision2 = Physics2D.Linecast(slashStart.transform.position, slashEnd.transform.position, 1 << LayerMask.NameToLayer("Player"));
-		if (isCheckcollision2 && !Data.isDie4) {
+		if (isCheckcollision2 && !isDie4) {
 			EnemyAttack();
-			// Setting the shared isDie4 after a hit blocks further damage from every EnemySP4.
-			Data.isDie4 = true;
+			// Setting isDie4 after a hit blocks further damage from this EnemySP4.
+			isDie4 = true;
 		}
 		
 

@@ -71,6 +71,24 @@ public class EnemyTests
     }
 
     [Theory]
+    [InlineData("EnemySP1")]
+    [InlineData("EnemySP2")]
+    [InlineData("EnemySP4")]
+    public void AMeleeEnemysDeathOrStrikeLeavesTheOthersAsTheyAre(string name)
+    {
+        Level level = Scene.Quiet();
+        GameObject dying = Scene.Spawn(Prefab(level, name), 1f, -2.4f);
+        Scene.Spawn(Prefab(level, name), 8f, -2.4f);
+        Engine.Frame(Frame);
+        Scene.Hitter("throw", dying.transform.position);
+        Engine.Frame(0.02f);
+        Scene.Spawn(Prefab(level, name), 12f, -2.4f);
+        Engine.Run(2.5f);
+        Assert.Equal(-2, Data.vitality);
+        Assert.Equal(0.8, HearBar.heartBar.vitalityBar.fillAmount, 4);
+    }
+
+    [Theory]
     [InlineData("EnemySP3", 175, 0.1f, -0.5f, 0.7f)]
     [InlineData("EnemySP5", 150, 0.5f, -1f, 1.3f)]
     public void RangedEnemyThrowsAtTheHeroTheShieldTurnsItBackAndAKillScores(string name, int score, float delay, float dx, float dy)
