@@ -157,10 +157,11 @@ public class BossController : MonoBehaviour
 
     /// <summary>
     /// The slider clamps to its range, and the death sequence starts when a hit leaves it at
-    /// exactly 0.
+    /// exactly 0. A boss already at 0 takes no more hits, so the sequence starts once.
     /// </summary>
     void Hit()
     {
+        if (heathBar.value == 0) return;
         SoundManager.GetInstance().StartMusic(SoundS.bosssml3);
         heathBar.value--;
         bloodEffect.SetActive(true);

@@ -30,12 +30,13 @@ public class BossTests
         Assert.Equal(1, Engine.Objects.Count(g => g.name.StartsWith("Boss") && g.name.EndsWith("(Clone)")));
     }
 
-    /// <summary>Hits the boss with a throw a step until its health bar is empty.</summary>
+    /// <summary>Hits the boss with a throw a step until its health bar is empty; two throws reach it in the last step.</summary>
     static void Kill(GameObject boss, Slider health)
     {
         while (health.value > 0f)
         {
             Scene.Hitter("throw", boss.transform.position);
+            if (health.value == 1f) Scene.Hitter("throw", boss.transform.position);
             Engine.Frame(0.02f);
         }
     }
