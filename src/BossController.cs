@@ -262,7 +262,9 @@ public class BossController : MonoBehaviour
                     transform.Translate(target * Time.deltaTime);
                     break;
                 case 1:
-                    animBoss.state.SetAnimation(1, "flydown", true);
+                    // The looping flydown is set only when it isn't already playing.
+                    if (animBoss.state.GetCurrent(1)?.Animation.Name != "flydown")
+                        animBoss.state.SetAnimation(1, "flydown", true);
                     // The dive ends once the line from rayStart to rayEnd crosses lyMask. The
                     // strike itself is checked 0.2 s later.
                     RayCasting();

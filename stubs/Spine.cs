@@ -1,13 +1,25 @@
-// Stand-in for the Spine runtime's SkeletonAnimation: it records the animation set on each track.
+// Stand-in for the Spine runtime's SkeletonAnimation: it records the animation entry set on each track.
 using System.Collections.Generic;
 
 namespace Spine
 {
     public class AnimationState
     {
-        readonly Dictionary<int, string> tracks = new Dictionary<int, string>();
-        public void SetAnimation(int trackIndex, string animationName, bool loop) => tracks[trackIndex] = animationName;
-        public string GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out string name) ? name : null;
+        readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
+        /// <summary>Each call starts the animation anew: a new entry on the track.</summary>
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) =>
+            tracks[trackIndex] = new TrackEntry { Animation = new Animation { Name = animationName } };
+        public TrackEntry GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out TrackEntry entry) ? entry : null;
+    }
+
+    public class TrackEntry
+    {
+        public Animation Animation { get; internal set; }
+    }
+
+    public class Animation
+    {
+        public string Name { get; internal set; }
     }
 
     public class Skeleton

@@ -54,7 +54,7 @@ public class BossTests
         Object.Destroy(bullet);
         Assert.Equal(9f, controller.heathBar.value);
         Assert.True(controller.bloodEffect.activeSelf);
-        Assert.Equal("hurt", controller.animBoss.state.GetCurrent(1));
+        Assert.Equal("hurt", controller.animBoss.state.GetCurrent(1).Animation.Name);
         Kill(boss, controller.heathBar);
         Assert.Equal(SoundS.MonsterKill, heard.Last());
         Assert.Equal(Enumerable.Repeat(SoundS.bosssml3, 10), heard.Take(10));
@@ -64,7 +64,7 @@ public class BossTests
         Assert.False(Data.gameControl.hudObj[0].activeSelf);
         Assert.False(controller.boxBoss.enabled);
         Assert.True(BossController.isStatusBoss);
-        Assert.Equal("die", controller.animBoss.state.GetCurrent(1));
+        Assert.Equal("die", controller.animBoss.state.GetCurrent(1).Animation.Name);
         Engine.Run(1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(SoundS.DieBoss, heard.Last());
@@ -104,8 +104,13 @@ public class BossTests
         Level level = Scene.Quiet();
         var controller = Scene.Spawn(level.boss1, 6f, 3f).GetComponent<BossController>();
         bool shot = false;
-        Scene.RunUntil(() => (shot |= Scene.Count("BulletBoss(Clone)") > 0) && Data.vitality < 0, 30f);
-        Assert.Equal("attack2", controller.animBoss.state.GetCurrent(1));
+        string Track() { shot |= Scene.Count("BulletBoss(Clone)") > 0; return controller.animBoss.state.GetCurrent(1)?.Animation.Name; }
+        Scene.RunUntil(() => Track() == "flydown", 30f);
+        Spine.TrackEntry dive = controller.animBoss.state.GetCurrent(1);
+        Engine.Run(0.05f);
+        Assert.Same(dive, controller.animBoss.state.GetCurrent(1));
+        Scene.RunUntil(() => Track() != null && shot && Data.vitality < 0, 30f);
+        Assert.Equal("attack2", controller.animBoss.state.GetCurrent(1).Animation.Name);
         Assert.Equal(0.9, HearBar.heartBar.vitalityBar.fillAmount, 4);
         Assert.False(controller.isCheckCollision);
     }
@@ -132,7 +137,7 @@ public class BossTests
         Assert.Equal(boss.transform.position.x - 0.5f, at.x, 3);
         Assert.Equal(boss.transform.position.y - 1f, at.y, 3);
         Engine.Run(2f / 60f);
-        Assert.Equal("reset", controller.animBoss.state.GetCurrent(1));
+        Assert.Equal("reset", controller.animBoss.state.GetCurrent(1).Animation.Name);
         Scene.RunUntil(() => Scene.Count("Fox(Clone)") > 0, 30f);
         Assert.Equal(new Vector3(15f, -2.5f, 0f), Scene.Find("Fox(Clone)").transform.position);
 

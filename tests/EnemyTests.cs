@@ -62,7 +62,7 @@ public class EnemyTests
         Assert.Equal(name == "EnemySP4" ? 1 : 0, Data.allKillThuongsy);
         Assert.Equal(name == "EnemySP4" ? 0 : 1, Data.allKillKiemsy);
         Assert.True(Data.isCheckMultiKill);
-        Assert.Contains("die", new[] { 1, 2 }.Select(target.GetComponent<SkeletonAnimation>().state.GetCurrent));
+        Assert.Contains("die", new[] { 1, 2 }.Select(i => target.GetComponent<SkeletonAnimation>().state.GetCurrent(i)?.Animation.Name));
         Assert.True(Scene.Field<GameObject>(target, name, "bloodEffect").activeSelf);
         Engine.Run(removal - 0.1f);
         Assert.False(target == null);
