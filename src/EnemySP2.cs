@@ -3,8 +3,8 @@ using System.Collections;
 using Spine.Unity;
 
 /// <summary>
-/// Melee enemy with a single attack animation; it follows the same flow as EnemySP1 but uses the
-/// its own isDie2.
+/// Melee enemy with a single attack animation; it follows the same flow as EnemySP1 and keeps its
+/// own isDie2.
 /// </summary>
 public class EnemySP2 : MonoBehaviour {
 	public GameObject sighStart, sighEnd;

@@ -109,7 +109,7 @@ public class BossTests
         Spine.TrackEntry dive = controller.animBoss.state.GetCurrent(1);
         Engine.Run(0.05f);
         Assert.Same(dive, controller.animBoss.state.GetCurrent(1));
-        Scene.RunUntil(() => Track() != null && shot && Data.vitality < 0, 30f);
+        Scene.RunUntil(() => { Track(); return shot && Data.vitality < 0; }, 30f);
         Assert.Equal("attack2", controller.animBoss.state.GetCurrent(1).Animation.Name);
         Assert.Equal(0.9, HearBar.heartBar.vitalityBar.fillAmount, 4);
         Assert.False(controller.isCheckCollision);
