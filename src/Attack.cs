@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class Attack : MonoBehaviour
 {
@@ -28,8 +27,7 @@ public class Attack : MonoBehaviour
 
             if (Data.isSpecialSkill)
             {
-                Image vitalityBar = HearBar.heartBar.vitalityBar;
-                vitalityBar.fillAmount = vitalityBar.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             }
             else
             {

@@ -59,8 +59,7 @@ public class Boss2Controller : MonoBehaviour
         {
             if (Data.isSpecialSkill)
             {
-                Image vitalityBar = HearBar.heartBar.vitalityBar;
-                vitalityBar.fillAmount = vitalityBar.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             }
             else
             {
@@ -74,8 +73,7 @@ public class Boss2Controller : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
 
                         }
                         break;
@@ -87,8 +85,7 @@ public class Boss2Controller : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 2:
@@ -99,8 +96,7 @@ public class Boss2Controller : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                 }
@@ -119,8 +115,7 @@ public class Boss2Controller : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 1:
@@ -131,8 +126,7 @@ public class Boss2Controller : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 2:
@@ -143,8 +137,7 @@ public class Boss2Controller : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
             }

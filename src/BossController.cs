@@ -65,8 +65,7 @@ public class BossController : MonoBehaviour
         {
             if (Data.isSpecialSkill)
             {
-                Image vitalityBar = HearBar.heartBar.vitalityBar;
-                vitalityBar.fillAmount = vitalityBar.fillAmount;
+                HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
             }
            else switch (Panelshop.selectChar)
                 {
@@ -78,8 +77,7 @@ public class BossController : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
 
                         }
                         break;
@@ -91,8 +89,7 @@ public class BossController : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                     case 2:
@@ -103,8 +100,7 @@ public class BossController : MonoBehaviour
                         }
                         else
                         {
-                            Image vitalityBar = HearBar.heartBar.vitalityBar;
-                            vitalityBar.fillAmount = vitalityBar.fillAmount;
+                            HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                         }
                         break;
                 }
@@ -123,8 +119,7 @@ public class BossController : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 1:
@@ -135,8 +130,7 @@ public class BossController : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
                 case 2:
@@ -147,8 +141,7 @@ public class BossController : MonoBehaviour
                     }
                     else
                     {
-                        Image vitalityBar = HearBar.heartBar.vitalityBar;
-                        vitalityBar.fillAmount = vitalityBar.fillAmount;
+                        HearBar.heartBar.vitalityBar.fillAmount = HearBar.heartBar.vitalityBar.fillAmount;
                     }
                     break;
             }
