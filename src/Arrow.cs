@@ -5,7 +5,7 @@ public class Arrow : MonoBehaviour
     float speedArrow;
 
     Vector3 dir;
-    float anger;
+    float angle;
     Quaternion rotation;
     // Start is called before the first frame update
     void Start()
@@ -37,9 +37,9 @@ public class Arrow : MonoBehaviour
                     break;
             }
            
-            anger = Mathf.Atan2(dir.y, dir.x) *  Mathf.Rad2Deg;
+            angle = Mathf.Atan2(dir.y, dir.x) *  Mathf.Rad2Deg;
             rotation = new Quaternion();
-            rotation.eulerAngles = new Vector3(0f, 0f, anger);
+            rotation.eulerAngles = new Vector3(0f, 0f, angle);
             transform.rotation = rotation;
             Data.isShootArrow = false;
         }

@@ -12,7 +12,7 @@ public class BulletBoss : MonoBehaviour {
     public GameObject effFire;
     public CircleCollider2D boxBulletBoss;
     Vector3 dir;
-    float anger;
+    float angle;
     Quaternion rotation;
     void Start () {
         speedBullet = 20;
@@ -62,9 +62,9 @@ public class BulletBoss : MonoBehaviour {
                 break;
         }        
         // For example, dir (-3, 3) gives 135°.
-        anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         rotation = new Quaternion();
-        rotation.eulerAngles = new Vector3(0f, 0f, anger);
+        rotation.eulerAngles = new Vector3(0f, 0f, angle);
         transform.rotation = rotation;
 
 
@@ -86,10 +86,10 @@ public class BulletBoss : MonoBehaviour {
                 dir = Data.player3.transform.position - transform.position;
                 break;
         }
-        anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         rotation = new Quaternion();
         // Turns 220° away from the hero, so an aim of 135° becomes 355°.
-        rotation.eulerAngles = new Vector3(0f, 0f, anger + 220f);
+        rotation.eulerAngles = new Vector3(0f, 0f, angle + 220f);
         transform.rotation = rotation;
         speedBullet = 100;
     }

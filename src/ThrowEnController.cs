@@ -13,7 +13,7 @@ public class ThrowEnController : MonoBehaviour
     public GameObject effectThrow;
     public CircleCollider2D boxThrowEn; 
     Vector3 dir;
-    float anger;
+    float angle;
     Quaternion rotation;
     // Use this for initialization
     void Start ()
@@ -64,9 +64,9 @@ public class ThrowEnController : MonoBehaviour
         }
         // Atan2 gives the angle of the vector toward the character, so rotating about z points the
         // projectile's right axis at it. For example, a direction of (-1, 1) gives 135°.
-        anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         rotation = new Quaternion();
-        rotation.eulerAngles = new Vector3(0f, 0f, anger);
+        rotation.eulerAngles = new Vector3(0f, 0f, angle);
         transform.rotation = rotation;
     }
     public void HitThrow ()
@@ -88,11 +88,11 @@ public class ThrowEnController : MonoBehaviour
                 dir = Data.player3.transform.position - transform.position;
                 break;
         }
-        anger = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         rotation = new Quaternion();
         // Adding 220° to the angle toward the character turns the projectile back and away from
         // them. It then flies at 100 units/s until destroyed.
-        rotation.eulerAngles = new Vector3(0f, 0f, anger + 220f);
+        rotation.eulerAngles = new Vector3(0f, 0f, angle + 220f);
         transform.rotation = rotation;
         speedThrowEn = 100f;
     }
