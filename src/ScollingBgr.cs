@@ -14,13 +14,13 @@ public class ScollingBgr : MonoBehaviour
     /// </summary>
     int tagNum;
     float pos = 0f;
-    Renderer currentTrans;
+    Renderer currentRenderer;
     public MeshRenderer me;
     bool isUpdate;
     // Use this for initialization
     void Start()
     {
-        currentTrans = GetComponent<Renderer>();
+        currentRenderer = GetComponent<Renderer>();
         MeshRenderer meshRender = GetComponent<MeshRenderer>();
         float meshWidth = meshRender.bounds.size.x;
         float meshHeight = meshRender.bounds.size.y;
@@ -148,73 +148,73 @@ public class ScollingBgr : MonoBehaviour
                     pos--;
                 // Renderer.material gives this renderer its own material instance, so layers that
                 // share a material still scroll independently.
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 2:
                 pos += Data.speedRoad;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 3:
                 pos += Data.speedPane;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 4:
                 pos += Data.speedBackGroundCoin;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 5:
                 pos += Data.speedRoad2;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 6:
                 pos += Data.speedBackGroundEnd2;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 7:
                 pos += Data.speedBackGroundEnd2_1;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 8:
                 pos += Data.speedBackGroundEnd3;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 9:
                 pos += Data.speedBackGroundEnd3_1;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 10:
                 pos += Data.speedBackGroundEnd3_2;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 11:
                 pos += Data.speedRoad3;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
             case 12:
                 pos += Data.speedBackGroundEnd3_3;
                 if (pos > 1.0f)
                     pos--;
-                currentTrans.material.mainTextureOffset = new Vector2(pos, 0.0f);
+                currentRenderer.material.mainTextureOffset = new Vector2(pos, 0.0f);
                 break;
         }
     }
