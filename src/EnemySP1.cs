@@ -173,9 +173,9 @@ public class EnemySP1 : MonoBehaviour {
 	public void KillNumber() {
 		Data.allKillKiemsy++;
 		Data.killNumber++;
+		// Worth 100 score per kill.
 		Data.score += 100;
 		Data.allKillNumber++;
-		// Worth 100 score per kill.
 		Data.isCheckMultiKill = true;
 		GameController.isCheckSound = false;
 	}
